@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class WP8NativeUtils  {
+	
+	
+	public static void ShowPreloader() {
+	}
+
+	public static void HidePreloader() {
+	}
+
+	
+	
+}
