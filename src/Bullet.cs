@@ -161,10 +161,10 @@ public class Bullet : MonoBehaviour {
 		SetBullet (Wepon, bg, o, b, s, 1, bbmine);
 	}
 	/// <summary>
-	/// scale is passed as 1 here, so this overload ignores its scale argument.
+	/// Arms the bullet where it stands, at the given scale.
 	/// </summary>
 	public void SetBullet(int Wepon, Transform bg, int o,int b, string s, float scale,bool bbmine){
-		SetBullet (Wepon, bg, o, transform.position,transform.rotation, b, s, 1,bbmine);
+		SetBullet (Wepon, bg, o, transform.position,transform.rotation, b, s, scale,bbmine);
 	}
 
 	void bmine(){

@@ -7,13 +7,11 @@ public class Dyna : MonoBehaviour {
 	Vector3 one=new Vector3(0,1,0);
 	Vector3 one2=new Vector3(0,5,0);
 	/// <summary>
-	/// check runs once now and then keeps itself going every second; the Invoke here starts a
-	/// second, parallel chain.
+	/// check runs once now and then keeps itself going every second.
 	/// </summary>
 	void Start () {
 		transform.rotation = Quaternion.Euler(new Vector3(0,90,30));
 		check ();
-		Invoke ("check", 1);
 		StartCoroutine("FUpdate");
 	}
 	IEnumerator FUpdate () {

@@ -30,7 +30,8 @@ public class WP8RateUsPopUp : WP8PopupBase  {
 
 	
 	public void OnOkDel() {
-		
+		OnComplete(WP8DialogResult.RATED);
+		GameObject.Destroy(this.gameObject);
 	}
 	
 	public void OnCancelDel() {

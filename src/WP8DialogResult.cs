@@ -1,0 +1,6 @@
+public enum WP8DialogResult {
+	YES,
+	NO,
+	DECLINED,
+	RATED
+}
