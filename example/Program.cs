@@ -33,7 +33,7 @@ class Program {
 			t = tick / 10f;
 			switch (tick) {
 				case 3: Shoot(5, "Rex"); break;
-				case 6: Shoot(5, "Kim"); break;
+				case 6: Shoot(5, "Zed"); break;
 				case 9:
 					Say("user", "walks onto the dynamite");
 					me.transform.position = new Vector3(3, 0, 0);
@@ -43,9 +43,9 @@ class Program {
 					GameScene.Fire(1, new Vector3(0, 0, -8));
 					break;
 				case 200:
-					if (bots[2] != null) {
-						Say("network", "Zed scored 200");
-						bots[2].pv.RPC("scoreup", PhotonTargets.All, 200);
+					if (bots[1] != null) {
+						Say("network", "Kim scored 200");
+						bots[1].pv.RPC("scoreup", PhotonTargets.All, 200);
 					}
 					break;
 				case 580: case 585:
@@ -58,7 +58,7 @@ class Program {
 				return;
 			}
 			Text alert = GameManager.GM.AlretText.GetComponent<Text>();
-			Report("alert", alert.alpha == 0 ? "faded" : (alert.color.b == 1 ? alert.color.r == 1 ? "white" : "blue" : "red") + ": " + alert.text.TrimEnd().Replace("\n", " / "));
+			Report("alert", alert.text == "" ? "none" : alert.alpha == 0 ? "faded" : (alert.color.b == 1 ? alert.color.r == 1 ? "white" : "blue" : "red") + ": " + alert.text.TrimEnd().Replace("\n", " / "));
 			Report("Me", "HP " + me.HP + (me.Alive ? "" : ", dead"));
 			Report("kills", GameManager.GM.killcount + " in the multi-kill window, experience " + GameManager.GM.exp);
 			Report("dynamite", ViewManager.VM.Dynamite.GetActive() ? "count " + me.DynamiteCount + ", panel shows " + ViewManager.VM.Dynamite.transform.GetChild(0).GetComponent<Text>().text : "panel hidden");
@@ -73,7 +73,7 @@ class Program {
 				foreach (Ai bot in bots.Where(b => b != null)) {
 					Say(bot.name, "at " + bot.transform.position + ", target " + (bot.target == null ? "none" : bot.target.name));
 				}
-				Say("bullets", GameObject.Find("Bullets").transform.childCount + " under Bullets, " + GameObject.Find("Bullet_Gabage").transform.childCount + " parked in the pool");
+				Say("bullets", GameObject.Find("Bullets").transform.childCount + " under Bullets, " + GameObject.Find("Bullet_Gabage").transform.childCount + " under Bullet_Gabage, the pool");
 				Say("camera", "at " + GameObject.Find("Main Camera").transform.position);
 			}
 		}

@@ -97,7 +97,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 		public bool CompareTag (string tag) { return gameObject.tag == tag; }
 		public T GetComponent<T> () { return gameObject.GetComponent<T>(); }
 	}
@@ -183,8 +182,6 @@ namespace UnityEngine {
 		public void SetFloat (string name, float value) { values[name] = value; }
 		public void SetInteger (string name, int value) { values[name] = value; }
 		public bool GetBool (string name) { return values.TryGetValue(name, out object v) && (bool)v; }
-		public float GetFloat (string name) { return values.TryGetValue(name, out object v) ? (float)v : 0; }
-		public int GetInteger (string name) { return values.TryGetValue(name, out object v) ? (int)v : 0; }
 	}
 
 	public class NavMeshAgent : Component {
@@ -249,7 +246,7 @@ namespace UnityEngine {
 	}
 
 	public static class Screen {
-		public static readonly int width = 800, height = 480;
+		public static readonly int width = 800;
 	}
 
 	public static class Application {

@@ -115,7 +115,7 @@ public class GameTests {
 		rex.score = 10;
 		GameScene.Fire(5, rex.transform.position);
 		Engine.Run(1);
-		Assert.False(rex.Alive);
+		Assert.True(!rex.Alive && rex.GetComponent<Animator>().GetBool("Death_b"));
 		Assert.Equal(me.transform, rex.target);
 		Assert.Equal("You Killed Rex\n", Alert.text);
 		Assert.Equal(Color.blue, Alert.color);
