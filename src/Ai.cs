@@ -165,9 +165,9 @@ public class Ai : MonoBehaviour
         {
             for (int j = 0; j < 6; j++)
             {
-                if (BG.childCount >= 6)
+                if (BG.childCount >= 6 - j)
                 {
-                    bullet = BG.GetChild(j).gameObject;
+                    bullet = BG.GetChild(0).gameObject;
                     bullet.transform.rotation = transform.rotation;
                     bullet.transform.position = position;
                     bullet.GetComponent<Bullet>().SetBullet((int)i[0], BG, (int)i[1], j, Name,false);
@@ -177,6 +177,7 @@ public class Ai : MonoBehaviour
                     bullet = (GameObject)Instantiate(Resources.Load("Bullet") as GameObject, position, transform.rotation);
                     bullet.GetComponent<Bullet>().SetBullet((int)i[0], BG, (int)i[1], j, Name,false);
                 }
+                bullet.transform.parent = BS;
             }
         }
         else
@@ -325,6 +326,7 @@ public class Ai : MonoBehaviour
                 if (targetTime <= 0)
                 {
                     target = null;
+                    return;
                 }
                 if (Vector3.Distance(target.transform.position, transform.position) > 3f && reload == false && bb2 <= 0)
                 {
@@ -391,9 +393,9 @@ public class Ai : MonoBehaviour
             }
 
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
-
+            Debug.LogException(e);
         }
     }
 

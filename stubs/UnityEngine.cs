@@ -253,6 +253,10 @@ namespace UnityEngine {
 		public static void Quit () { Engine.quit = true; }
 	}
 
+	public static class Debug {
+		public static void LogException (Exception e) { Console.Error.WriteLine(e); }
+	}
+
 	// The host's frame loop: each Step is one 0.02 s frame.
 	public static class Engine {
 		internal const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;

@@ -91,7 +91,8 @@ public class GameTests {
 		}
 		rex.pv.RPC("ShootRPCAI", PhotonTargets.All, new object[] { 3, -1 });
 		Assert.All(pool, b => Assert.True(b.start && b.Power == 2));
-		Assert.Equal(2, BS.childCount);
+		Assert.Equal(0, BG.childCount);
+		Assert.Equal(7, BS.childCount);
 	}
 
 	[Fact]
