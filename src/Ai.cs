@@ -139,11 +139,11 @@ public class Ai : MonoBehaviour
         }
         else if (Level < 40)
         {
-            a = 0.59999996f + (Level - 20) * 0.02f;
+            a = 20 * 0.03f + (Level - 20) * 0.02f;
         }
         else
         {
-            a = 0.99999994f + (Level - 40) * 0.01f;
+            a = 20 * 0.03f + 20 * 0.02f + (Level - 40) * 0.01f;
         }
         transform.localScale = new Vector3(1 + a, 1 + a, 1 + a);
         if (exp >= NeedExp)

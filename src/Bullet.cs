@@ -148,10 +148,10 @@ public class Bullet : MonoBehaviour {
 			else{
 				return;
 			}
-			base.transform.parent=destroy;
+			transform.parent=destroy;
 			MR.enabled=false;
 			TR.Clear();
-			((Renderer)TR).enabled=false;
+			TR.enabled=false;
 			start=false;
 			vel = Vector3.zero;
 		}
@@ -186,7 +186,7 @@ public class Bullet : MonoBehaviour {
 		}
 		MR.enabled = true;
 		TR.Clear();
-		((Renderer)TR).enabled=true;
+		TR.enabled=true;
 		if(AS==null){
 			AS=GetComponent<AudioSource>();
 		}

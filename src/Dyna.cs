@@ -51,7 +51,7 @@ public class Dyna : MonoBehaviour {
 				ViewManager.VM.inDynamite(true);
 				ViewManager.VM.Dynamite.transform.GetChild(0).GetComponent<Text>().text=coll.GetComponent<Player_Controller>().DynamiteCount+"";
 			}
-			(GetComponent<MeshRenderer> ()).enabled = false;	
+			GetComponent<MeshRenderer> ().enabled = false;	
 			active=false;
 		}
 	}
