@@ -17,10 +17,10 @@ public class Ai : MonoBehaviour
     public Transform BS;
     float st;
     float Wepon_Rapid = 0.5f; int Wepon_Reload = 8; float Wepon_Reload_time = 2.5f;
-    int sss = 6; bool reload = false;
-    Vector3 ran;
+    int shotCount = 6; bool reload = false;
+    Vector3 wanderPos;
     public TextMesh NamePan;
-    Transform PP;
+    Transform shootEff;
     ParticleSystem PS;
     public int score = 0;
     [HideInInspector]
@@ -36,8 +36,8 @@ public class Ai : MonoBehaviour
     Vector3 onUpdatePos;
     float fraction = 0;
 
-    float bb = 50;
-    float bb2 = 0;
+    float wanderRange = 50;
+    float wanderTime = 0;
 
     public float bb3 = 0;
     int targetid = 0;
@@ -56,10 +56,10 @@ public class Ai : MonoBehaviour
         Name = (string)pv.instantiationData[0];
         name = Name;
         NamePan.text = Name;
-        PP = transform.FindChild("Shoot_eff");
-        PS = PP.GetComponent<ParticleSystem>();
+        shootEff = transform.FindChild("Shoot_eff");
+        PS = shootEff.GetComponent<ParticleSystem>();
 
-        ran = new Vector3(transform.position.x + Random.Range(-bb, bb), 0, transform.position.z + Random.Range(-bb, bb));
+        wanderPos = new Vector3(transform.position.x + Random.Range(-wanderRange, wanderRange), 0, transform.position.z + Random.Range(-wanderRange, wanderRange));
 
         WeaponSetting((int)pv.instantiationData[1]);
         ani.SetFloat("Speed_f", 1f);
@@ -196,7 +196,7 @@ public class Ai : MonoBehaviour
             }
         }
         bullet.transform.parent = BS;
-        PP.position = position;
+        shootEff.position = position;
         PS.Play();
     }
 
@@ -328,20 +328,20 @@ public class Ai : MonoBehaviour
                     target = null;
                     return;
                 }
-                if (Vector3.Distance(target.transform.position, transform.position) > 3f && reload == false && bb2 <= 0)
+                if (Vector3.Distance(target.transform.position, transform.position) > 3f && reload == false && wanderTime <= 0)
                 {
-                    ran = new Vector3(transform.position.x + Random.Range(-bb, bb), 0, transform.position.z + Random.Range(-bb, bb));
+                    wanderPos = new Vector3(transform.position.x + Random.Range(-wanderRange, wanderRange), 0, transform.position.z + Random.Range(-wanderRange, wanderRange));
                     nma.SetDestination(target.position);
                 }
                 else
                 {
-                    bb2 -= Time.fixedDeltaTime;
-                    if (Vector3.Distance(ran, transform.position) < 2)
+                    wanderTime -= Time.fixedDeltaTime;
+                    if (Vector3.Distance(wanderPos, transform.position) < 2)
                     {
-                        ran = new Vector3(transform.position.x + Random.Range(-bb, bb), 0, transform.position.z + Random.Range(-bb, bb));
-                        bb2 = Random.Range(0.5f, 3f);
+                        wanderPos = new Vector3(transform.position.x + Random.Range(-wanderRange, wanderRange), 0, transform.position.z + Random.Range(-wanderRange, wanderRange));
+                        wanderTime = Random.Range(0.5f, 3f);
                     }
-                    nma.SetDestination(ran);
+                    nma.SetDestination(wanderPos);
                 }
 
                 GameObject bullet = null;
@@ -349,7 +349,7 @@ public class Ai : MonoBehaviour
                 {
                     if (st > Wepon_Reload_time)
                     {
-                        sss = 0; reload = false;
+                        shotCount = 0; reload = false;
                     }
                 }
                 else
@@ -357,14 +357,14 @@ public class Ai : MonoBehaviour
                     if (st > Wepon_Rapid)
                     {
                         st = 0;
-                        sss += 1;
+                        shotCount += 1;
                         ani.SetBool("Shoot_b", true);
                         object[] o =
                         {
                              Weapon,-1
                         };
                         pv.RPC("ShootRPCAI", PhotonTargets.All, o);
-                        if (sss > Wepon_Reload)
+                        if (shotCount > Wepon_Reload)
                         {
                             reload = true;
                         }
@@ -379,17 +379,17 @@ public class Ai : MonoBehaviour
                     targetTime = 0;
                     TargetRandom();
                 }
-                bb2 -= Time.fixedDeltaTime;
-                if (Vector3.Distance(ran, transform.position) < 2)
+                wanderTime -= Time.fixedDeltaTime;
+                if (Vector3.Distance(wanderPos, transform.position) < 2)
                 {
-                    bb2 = Random.Range(0.5f, 3f);
-                    ran = new Vector3(transform.position.x + Random.Range(-bb, bb), 0, transform.position.z + Random.Range(-bb, bb));
+                    wanderTime = Random.Range(0.5f, 3f);
+                    wanderPos = new Vector3(transform.position.x + Random.Range(-wanderRange, wanderRange), 0, transform.position.z + Random.Range(-wanderRange, wanderRange));
                 }
-                if (bb2 < 0)
+                if (wanderTime < 0)
                 {
-                    ran = new Vector3(transform.position.x + Random.Range(-bb, bb), 0, transform.position.z + Random.Range(-bb, bb));
+                    wanderPos = new Vector3(transform.position.x + Random.Range(-wanderRange, wanderRange), 0, transform.position.z + Random.Range(-wanderRange, wanderRange));
                 }
-                nma.SetDestination(ran);
+                nma.SetDestination(wanderPos);
             }
 
         }

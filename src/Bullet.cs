@@ -12,7 +12,7 @@ public class Bullet : MonoBehaviour {
 	[HideInInspector]
 	public int Power = 2;
 	public float Down=0.7f;
-	int w=1;
+	int weapon=1;
 
 	TrailRenderer TR;
 	MeshRenderer MR;
@@ -49,7 +49,7 @@ public class Bullet : MonoBehaviour {
 				}
 				// Weapon 11 grows 1% per physics step until scale 12, and Power follows as rounded
 				// scale plus 3, e.g. scale 5.4 gives 8.
-				if(w==11){
+				if(weapon==11){
 					if(transform.localScale.x<12){
 						transform.localScale*=1.01f;
 						Power=Mathf.RoundToInt (transform.localScale.x)+3;
@@ -157,25 +157,25 @@ public class Bullet : MonoBehaviour {
 		}
 	}
 
-	public void SetBullet(int Wepon, Transform bg, int o,int b, string s,bool bbmine){
-		SetBullet (Wepon, bg, o, b, s, 1, bbmine);
+	public void SetBullet(int Wepon, Transform bg, int o,int b, string s,bool isMine){
+		SetBullet (Wepon, bg, o, b, s, 1, isMine);
 	}
 	/// <summary>
 	/// Arms the bullet where it stands, at the given scale.
 	/// </summary>
-	public void SetBullet(int Wepon, Transform bg, int o,int b, string s, float scale,bool bbmine){
-		SetBullet (Wepon, bg, o, transform.position,transform.rotation, b, s, scale,bbmine);
+	public void SetBullet(int Wepon, Transform bg, int o,int b, string s, float scale,bool isMine){
+		SetBullet (Wepon, bg, o, transform.position,transform.rotation, b, s, scale,isMine);
 	}
 
 	void bmine(){
 		mine = true;
 	}
-	public void SetBullet(int Wepon, Transform bg, int o, Vector3 pos, Quaternion rot, int b, string s, float scale,bool bbmine){
+	public void SetBullet(int Wepon, Transform bg, int o, Vector3 pos, Quaternion rot, int b, string s, float scale,bool isMine){
 		mine = false;
 		ownername=s;
 		owner=o;
 		destroy=bg;
-		w=Wepon;
+		weapon=Wepon;
 		transform.position = pos;
 		transform.rotation = rot;
 		if(MR==null){
@@ -271,7 +271,7 @@ public class Bullet : MonoBehaviour {
 			 // of sideways speed.
 			 vel =transform.forward*Speed+new Vector3(0,-Down,0)+transform.right*(b-2);		//속도 xyz 설정, 발사 방향은 b 값에 따라 옆으로 벌어짐.
 			mine = false;
-			if(bbmine){
+			if(isMine){
 				Invoke ("bmine", GameManager.GM.ping2);
 				vel2 = Vector3.zero;
 			} else {
@@ -284,7 +284,7 @@ public class Bullet : MonoBehaviour {
 		else{
 			vel =transform.forward*Speed+new Vector3(0,-Down,0);		//속도 xyz 설정.
 			mine = false;
-			if(bbmine){
+			if(isMine){
 				Invoke ("bmine", GameManager.GM.ping2);
 				vel2 = Vector3.zero;
 			} else {

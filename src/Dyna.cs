@@ -4,8 +4,8 @@ using UnityEngine.UI;
 
 public class Dyna : MonoBehaviour {
 	bool active=true;
-	Vector3 one=new Vector3(0,1,0);
-	Vector3 one2=new Vector3(0,5,0);
+	Vector3 spin=new Vector3(0,1,0);
+	Vector3 fastSpin=new Vector3(0,5,0);
 	/// <summary>
 	/// check runs once now and then keeps itself going every second.
 	/// </summary>
@@ -17,15 +17,15 @@ public class Dyna : MonoBehaviour {
 	IEnumerator FUpdate () {
 		while(true){
 			if(active){
-				transform.Rotate(one);
+				transform.Rotate(spin);
 			}
 			else{
-				transform.Rotate(one2);
+				transform.Rotate(fastSpin);
 			}
 			yield return new WaitForEndOfFrame();
 		}
 	}
-	float f;
+	float ticks;
 	void check(){
 		if(transform.parent==null){
 			transform.parent = GameObject.Find ("GManager").transform;
@@ -33,8 +33,8 @@ public class Dyna : MonoBehaviour {
 		// Only the master client counts the lifetime, and it removes the pickup after about 50
 		// ticks.
 		if(PhotonNetwork.isMasterClient){
-			f++;
-			if(f>50){
+			ticks++;
+			if(ticks>50){
 				PhotonNetwork.Destroy(this.gameObject);
 			}
 		}

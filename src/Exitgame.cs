@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Exitgame : MonoBehaviour {
 
-	float f;
+	float confirmTime;
 	bool really;
 	public GameObject r;
 	// Use this for initialization
@@ -17,8 +17,8 @@ public class Exitgame : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (f > 0) {
-			f-=Time.deltaTime;
+		if (confirmTime > 0) {
+			confirmTime-=Time.deltaTime;
 			if(!r.GetActive()){
 				r.SetActive(true);
 			}
@@ -37,7 +37,7 @@ public class Exitgame : MonoBehaviour {
 	public void ExitGame(){
 		// really is still true from the earlier press while the window is open, so the second
 		// press quits.
-		f = 2.2f;
+		confirmTime = 2.2f;
 		if (really) {
 			Application.Quit ();
 		}
